@@ -30,18 +30,17 @@ namespace RaltaLia.Instruments.SellaRex
 		public SellaRexVoltageFunction(VoltageModeSel modeSel)
             : base()
 		{
-            // AC is added at index 0 while DC and the default use index 1, yet
-            // CurrentFunctionIndex is always 0.
+            // The index passed with the function must match CurrentFunctionIndex, set to 0 below.
             switch (modeSel)
             {
                 case VoltageModeSel.AC:
                     base.AddFunction("C", 0, new MeterModeVoltageAC());
                     break;
                 case VoltageModeSel.DC:
-                    base.AddFunction("C", 1, new MeterModeVoltageDC());
+                    base.AddFunction("C", 0, new MeterModeVoltageDC());
                     break;
                 default:
-                    base.AddFunction("C", 1, new MeterModeVoltage());
+                    base.AddFunction("C", 0, new MeterModeVoltage());
                     break;
             }
             base.CurrentFunctionIndex = 0;

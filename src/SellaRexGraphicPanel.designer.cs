@@ -223,7 +223,10 @@ namespace RaltaLia.Instruments.SellaRex
                     break;
                 case LVEmsDfig.FunctionType.PwmRectifierWithSpeedRegulation:
                 if(pmsg)
+                {
 	                meter1Data[0] = (data[0] - 8000)/10;
+	                DisplayMeter1();
+                }
 	                break;
 	            }
 	            pictureBoxLedOff.Visible = !(((byte)data[0] & (byte)0x2) != 0);

@@ -168,8 +168,10 @@ namespace RaltaLia.Instruments.SellaRex
         public void StopThreadsPMSG()
         {
             ((LVAcqClient)this.acqClient).StopThread();
-            ((LVAcqClient)this.acqClientPmsg).StopThread();
-            ((LVAcqClient)this.acqClientPmsg2).StopThread();
+            if (this.acqClientPmsg != null)
+                ((LVAcqClient)this.acqClientPmsg).StopThread();
+            if (this.acqClientPmsg2 != null)
+                ((LVAcqClient)this.acqClientPmsg2).StopThread();
         }
         /// <summary>
         /// Start all acq threads
