@@ -34,6 +34,7 @@ namespace RaltaLia.Instruments.SellaRex
 		private LVLabel labelStartStopPwm;
 		private LVCheckBox buttonStartStopPwm;
 		private Button buttonShowScada;
+		private Button buttonShowConnections;
 		private LVGroupBox encoderGroupBox;
 		private PictureBox pictureBoxLedOn;
 		private PictureBox pictureBoxLedOff;
@@ -361,6 +362,7 @@ namespace RaltaLia.Instruments.SellaRex
             }
 			secondKnobGrpBox.SetPropertyFromResKey(type, "SpeedCommand", "Text");
 			buttonShowScada.SetPropertyFromResKey(type, "ShowScadaView", "Text");
+			buttonShowConnections.SetPropertyFromResKey(type, "ShowConnections", "Text");
             UpdateMeters();
         }
 
@@ -661,6 +663,7 @@ namespace RaltaLia.Instruments.SellaRex
             this.labelStartStopPwm = new LVLabel();
             this.buttonStartStopPwm = new LVCheckBox();
             this.buttonShowScada = new System.Windows.Forms.Button();
+            this.buttonShowConnections = new System.Windows.Forms.Button();
             this.encoderGroupBox = new LVGroupBox();
             this.pictureBoxLedOn = new System.Windows.Forms.PictureBox();
             this.pictureBoxLedOff = new System.Windows.Forms.PictureBox();
@@ -946,6 +949,15 @@ namespace RaltaLia.Instruments.SellaRex
             this.buttonShowScada.UseVisualStyleBackColor = true;
             this.buttonShowScada.Click += new System.EventHandler(this.OnButtonShowScadaClick);
             // 
+            // buttonShowConnections
+            // 
+            this.buttonShowConnections.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.buttonShowConnections.Location = new System.Drawing.Point(1004, 124);
+            this.buttonShowConnections.Name = "buttonShowConnections";
+            this.buttonShowConnections.Size = new System.Drawing.Size(125, 23);
+            this.buttonShowConnections.Text = "Connections";
+            this.buttonShowConnections.Click += new System.EventHandler(this.OnButtonShowConnections);
+            // 
             // encoderGroupBox
             // 
             this.encoderGroupBox.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Left)));
@@ -994,6 +1006,7 @@ namespace RaltaLia.Instruments.SellaRex
             this.ControlBox = false;
             this.Controls.Add(this.encoderGroupBox);
             this.Controls.Add(this.buttonShowScada);
+            this.Controls.Add(this.buttonShowConnections);
             this.Controls.Add(this.labelStartStopPwm);
             this.Controls.Add(this.buttonStartStopPwm);
             this.Controls.Add(this.metersGroupBox);

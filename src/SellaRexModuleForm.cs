@@ -908,6 +908,7 @@ namespace RaltaLia.Instruments.SellaRex
 					
 					settings.WriteSetting("Refresh");
 					settingsPwmRectifier.WriteSetting("Refresh");
+					SellaRex.GetApp().AskData();
 					break;
 
 				case "View.ContinuousRefresh":
