@@ -288,11 +288,6 @@ namespace WeifenLuo.WinFormsUI.Docking
 			set { dockRightPortion = value; LayoutContents(); }
 		}
 
-		public DockContent[] Contents
-		{
-			get { return contents.ToArray(); }
-		}
-
 		internal DockPane PaneOf(DockState state)
 		{
 			DockPane pane;

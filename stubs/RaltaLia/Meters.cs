@@ -85,11 +85,9 @@ namespace RaltaLia.Windows.Forms
 	public class LVMeterFunction
 	{
 		private readonly Dictionary<int, MeterMode> modes = new Dictionary<int, MeterMode>();
-		private readonly Dictionary<int, string> names = new Dictionary<int, string>();
 
 		protected void AddFunction(string name, int index, MeterMode mode)
 		{
-			names[index] = name;
 			modes[index] = mode;
 		}
 
@@ -102,15 +100,6 @@ namespace RaltaLia.Windows.Forms
 			{
 				MeterMode mode;
 				return modes.TryGetValue(CurrentFunctionIndex, out mode) ? mode : null;
-			}
-		}
-
-		public string CurrentFunctionName
-		{
-			get
-			{
-				string name;
-				return names.TryGetValue(CurrentFunctionIndex, out name) ? name : "";
 			}
 		}
 	}
