@@ -120,6 +120,7 @@ namespace SellaRexHost
 			{
 				Console.WriteLine("ERROR SellaRex.exe did not exit; killed");
 				Process.Kill();
+				Process.WaitForExit();
 			}
 			Console.WriteLine("SESSION SellaRex.exe exited with code " + Process.ExitCode);
 		}
