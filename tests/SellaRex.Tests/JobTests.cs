@@ -310,6 +310,22 @@ namespace SellaRex.Tests
 		}
 
 		[Fact]
+		public void Job07_Rule_WrongRangeOfTheDualModuleLocksTheRectifierStart()
+		{
+			DaiController dual = f.Server.Factory.Dai(1);
+			Set("DfigType", FunctionType.PMSG);
+			f.Proxy.SetModuleIndexForDFIGDual(1);
+			f.Run<object>((form, a) => form.SettingsPwmRectifier["StartStop"].Value = StartStopStatus.Start);
+			Assert.Contains("SetPwmRectifierPower(True)", dual.Calls);
+			dual.RangeE[1] = LVEmsGlobal.InputRangeE.BIP_1000V;
+			InstrumentFixture.WaitFor(() => f.Log.Events.Contains("RangeUpdateNeeded DFIG 1"));
+			Assert.True(f.Run<bool>((form, a) => (StartStopStatus)form.SettingsPwmRectifier["StartStop"].Value == StartStopStatus.Stop &&
+				form.SettingsPwmRectifier["StartStop"].ReadOnly && !form.DfigGraphicPanel.ButtonStartStopPwm.Enabled));
+			dual.RangeE[1] = LVEmsGlobal.InputRangeE.BIP_10V;
+			InstrumentFixture.WaitFor(() => f.Run<bool>((form, a) => !form.SettingsPwmRectifier["StartStop"].ReadOnly && form.DfigGraphicPanel.ButtonStartStopPwm.Enabled));
+		}
+
+		[Fact]
 		public void Job08_Remote_SetSettingsRestoresWhatGetSettingsGave()
 		{
 			Set("DfigType", FunctionType.DFIG_REACTIVE_CONTROL);
