@@ -113,21 +113,17 @@ namespace RaltaLia.Windows.Forms
 			base.Refresh();
 		}
 
-		/// <summary>Puts the splitter between names and values at x.</summary>
+		/// <summary>Puts the splitter between names and values at x (Mono's grid view keeps it as
+		/// a share of its width).</summary>
 		public void SetSpitterTo(int x)
 		{
-			Control view = null;
-			foreach (Control control in Controls)
+			foreach (Control view in Controls)
 			{
-				if (control.GetType().Name == "PropertyGridView")
-					view = control;
+				System.Reflection.PropertyInfo percent = view.GetType().GetProperty("SplitterPercent",
+					System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				if (percent != null && view.Width > x)
+					percent.SetValue(view, (double)x / view.Width, null);
 			}
-			if (view == null)
-				return;
-			System.Reflection.MethodInfo move = view.GetType().GetMethod("MoveSplitterTo",
-				System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			if (move != null)
-				move.Invoke(view, new object[] { x });
 		}
 	}
 

@@ -179,8 +179,10 @@ namespace RaltaLia.Settings
 			get { return visible; }
 			set
 			{
+				bool changed = visible != (value && property != null);
 				visible = value && property != null;
-				owner.OnRefreshNotification();
+				if (changed)
+					owner.OnRefreshNotification();
 			}
 		}
 
@@ -189,8 +191,10 @@ namespace RaltaLia.Settings
 			get { return readOnly; }
 			set
 			{
+				bool changed = readOnly != value;
 				readOnly = value;
-				owner.OnRefreshNotification();
+				if (changed)
+					owner.OnRefreshNotification();
 			}
 		}
 
