@@ -23,17 +23,10 @@ namespace RaltaLia.Acq
 	public abstract class LVAcqData : ICloneable
 	{
 		protected internal byte[] mData;
-		private readonly LVAcqDataType dataType;
 
 		protected LVAcqData(LVAcqDataType dataType, int nbBytes)
 		{
-			this.dataType = dataType;
 			mData = new byte[nbBytes];
-		}
-
-		public LVAcqDataType DataType
-		{
-			get { return dataType; }
 		}
 
 		public abstract object Clone();
@@ -63,12 +56,9 @@ namespace RaltaLia.Acq
 		private readonly Queue<LVAcqData> queue = new Queue<LVAcqData>();
 		private Type dataType;
 
-		public int Instance { get; private set; }
-
 		public void InitDataReception(Type dataType, int instance, int count)
 		{
 			this.dataType = dataType;
-			Instance = instance;
 		}
 
 		/// <summary>Hands a raw packet to the provider; ignored until the data type is known.</summary>

@@ -84,11 +84,9 @@ namespace RaltaLia
 	{
 		public LVAppSetting(string name, object value)
 		{
-			Name = name;
 			Value = value;
 		}
 
-		public string Name { get; private set; }
 		public object Value { get; set; }
 	}
 

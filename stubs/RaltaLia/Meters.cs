@@ -108,13 +108,9 @@ namespace RaltaLia.Windows.Forms
 	{
 		public LVMeterType(string name, int index, LVMeterFunction function)
 		{
-			Name = name;
-			Index = index;
 			Function = function;
 		}
 
-		public string Name { get; private set; }
-		public int Index { get; private set; }
 		public LVMeterFunction Function { get; private set; }
 	}
 

@@ -77,7 +77,7 @@ namespace SellaRex.Tests
 		[Fact]
 		public void Job01_Start_OpensTheControllerWritesTheSettingsAndShowsTheModule()
 		{
-			Assert.Contains("OpenDfig()", f.Dai.Calls.Concat(f.Server.Factory.Dai(0).Calls));
+			Assert.Contains("OpenDfig()", f.Dai.Calls);
 			Assert.Equal("SN: 9063-0000 Connected", f.Run<string>((form, a) => string.Join(" ",
 				form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(i => i.Text))));
 			Assert.True(f.Run<bool>((form, a) => form.DfigSettingsPanel.Visible && form.DfigGraphicPanel.Visible && form.DiagramPanel.Visible));
