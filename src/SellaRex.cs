@@ -293,6 +293,8 @@ namespace RaltaLia.Instruments.SellaRex
 			IDictionary properties = new Hashtable(); 
 			properties["name"] = channelName; 
 			properties["port"] = portNumber; 
+			// The host runs on this machine: the channel listens on the loopback address only.
+			properties["rejectRemoteRequests"] = true;
 
 			BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
 			formatter.TypeFilterLevel = TypeFilterLevel.Full;
@@ -331,6 +333,8 @@ namespace RaltaLia.Instruments.SellaRex
 			// Inform session form that the instrument is closing
 			if (closingEvent != null)
 				closingEvent(new LVInstrumentEventArgs(this, instance));
+			// The host has been told once; Dispose below must not tell it again
+			closingEvent = null;
 			
 			// Dispose the instrument
 			this.Dispose();

@@ -23,6 +23,9 @@ namespace RaltaLia.Instruments.SellaRex
 		// Defines the delegate of SetModuleIndexForDFIGDual 
 		public delegate void SetModuleIndexForDFIGDualThreadSafe(int index);
 
+		// Defines the delegate of Close
+		public delegate void CloseThreadSafe();
+
 		#endregion
 		
 		#region "Constructor / Destructor"
@@ -46,6 +49,12 @@ namespace RaltaLia.Instruments.SellaRex
 		// Closes the instrument
 		public override void Close()
 		{
+			if (mInstrumentMainForm.InvokeRequired)
+			{
+				mInstrumentMainForm.Invoke(new CloseThreadSafe(Close));
+				return;
+			}
+
 			((SellaRexModuleForm)this.mInstrumentMainForm).releaseParent();
 
 			this.mInstrumentMainForm.Close();

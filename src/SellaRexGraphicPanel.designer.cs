@@ -209,7 +209,7 @@ namespace RaltaLia.Instruments.SellaRex
                 switch (functionType)
                 {
                 case LVEmsDfig.FunctionType.DfigInGeneratorMode:
-                    if (((byte)data[0] & (byte)0x1) != 0)
+                    if ((((byte)data[0] & (byte)0x1) != 0) && ((StartStopStatus)moduleForm.SettingsDfig["StartStop"].Value != StartStopStatus.Stop))
                     {
                         moduleForm.SettingsDfig["StartStop"].Value = StartStopStatus.Stop;
                         MessageBox.Show(form, Resources.Translation.Strings.MsgOpenBreak, Resources.Translation.Strings.LKEY_120, MessageBoxButtons.OK);
@@ -230,8 +230,12 @@ namespace RaltaLia.Instruments.SellaRex
                 }
 	                break;
 	            }
-	            pictureBoxLedOff.Visible = !(((byte)data[0] & (byte)0x2) != 0);
-	            pictureBoxLedOn.Visible = (((byte)data[0] & (byte)0x2) != 0);
+	            // In a PMSG packet data[0] is the DC-bus voltage, not the encoder state.
+	            if (!pmsg)
+	            {
+	                pictureBoxLedOff.Visible = !(((byte)data[0] & (byte)0x2) != 0);
+	                pictureBoxLedOn.Visible = (((byte)data[0] & (byte)0x2) != 0);
+	            }
 	        }
 	    }
 

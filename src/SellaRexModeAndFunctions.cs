@@ -115,9 +115,6 @@ namespace RaltaLia.Instruments.SellaRex
 
     #region MeterModeVoltageAC
 
-    /// <summary>
-    /// Uses the ModeDC label, the same as the DC and default voltage modes.
-    /// </summary>
     public class MeterModeVoltageAC : MeterMode
     {
         public MeterModeVoltageAC()
@@ -128,7 +125,7 @@ namespace RaltaLia.Instruments.SellaRex
 
         protected override void InitMode()
         {
-            base.AddMode(Strings.ModeDC, new MeterUnitsVoltage(), true);
+            base.AddMode(Strings.ModeAC, new MeterUnitsVoltage(), true);
         }
     }
 

@@ -72,9 +72,10 @@ namespace RaltaLia.Instruments.SellaRex
 
 		public virtual int Initialize()
 		{
-            // The form is created here rather than in the constructor, so moduleForm stays unset
-            // and the panel getters below throw until it is assigned.
-            this.Controls.Add(new SellaRexModuleForm(mParentWindow));
+            // The form is created here rather than in the constructor; the panel getters below
+            // read it through moduleForm.
+            this.moduleForm = new SellaRexModuleForm(mParentWindow);
+            this.Controls.Add(this.moduleForm);
 			return 0;
 		}
 		

@@ -849,6 +849,11 @@ namespace RaltaLia.Instruments.SellaRex
 			Win32.SetActiveWindow((Int32)hWndActive);
 			Win32.SetFocus((Int32)((LVApp)SellaRex.GetApp()).GetWndParent());
 
+			// No refresh request or range check may follow CloseDfig.
+			this.timerRefresh.Stop();
+			this.settings.StopTimerRange();
+			this.settingsPwmRectifier.StopTimerRange();
+
 			// The stop is written with all other settings before CloseDfig, so the hardware
 			// receives the stop before the link closes.
 			m_settings["StartStop"].Value = StartStopStatus.Stop;

@@ -307,6 +307,11 @@ namespace RaltaLia.Instruments.SellaRex
             }
             SellaRex app = SellaRex.GetApp();
             SellaRexModuleForm moduleForm = (SellaRexModuleForm)app.Module.ModuleForm;
+            if (moduleForm.InvokeRequired)
+            {
+                moduleForm.Invoke(new ElapsedEventHandler(OnTimerRange), new object[] { source, e });
+                return;
+            }
             Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(LVLanguage.GetLanguage());
             bool rangesRight = daiController.GetInputRangeSettingI(0) == LVEmsGlobal.InputRangeI.BIP_500mA;
             for (int input = 0; input < 4; input++)

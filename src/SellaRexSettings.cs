@@ -792,6 +792,13 @@ namespace RaltaLia.Instruments.SellaRex
 		{
 			daiOpened =false;
 		}
+		/// <summary>
+		/// Stops the range supervision when the window closes
+		/// </summary>
+		public void StopTimerRange()
+		{
+			rangeTimer.Stop();
+		}
 		#endregion //Public Methods
 		#region Protected Methods
 
@@ -830,9 +837,8 @@ namespace RaltaLia.Instruments.SellaRex
 				case "Q6":
 					break;
 				case "DfigType":
-					// The timer is stopped so that OnTimerRange cannot run on the pool thread
-					// while StartStop and the switches are rewritten here. It is restarted in each
-					// known-type branch below.
+					// The timer is stopped so that OnTimerRange cannot run while StartStop and the
+					// switches are rewritten here. It is restarted in each known-type branch below.
 					rangeTimer.Stop();
 					// This makes the next range check offer the range change once for the new
 					// function.
@@ -979,9 +985,9 @@ namespace RaltaLia.Instruments.SellaRex
 		}
 
 		/// <summary>
-		/// This runs on a System.Timers thread pool thread every 1000 ms while the timer is on. The
-		/// timer is stopped on entry and restarted at the end, so checks never overlap while a
-		/// dialog is open.
+		/// The timer raises this on a thread pool thread every 1000 ms while it is on; the check
+		/// runs on the window's thread. The timer is stopped on entry and restarted at the end, so
+		/// checks never overlap while a dialog is open.
 		/// </summary>
 		private void OnTimerRange(Object source, ElapsedEventArgs e)
 		{
@@ -995,8 +1001,13 @@ namespace RaltaLia.Instruments.SellaRex
 			// The stop comes before the blocking dialog below, so a long wait for the user does
 			// not queue more checks.
 			rangeTimer.Stop();
-			// Pool threads do not inherit the application's UI culture. This sets the language so
-			// the Strings resources shown in the dialog are translated.
+			// The settings and the buttons belong to the window's thread.
+			if (moduleForm.InvokeRequired)
+			{
+				moduleForm.Invoke(new ElapsedEventHandler(OnTimerRange), new object[]{source, e});
+				return;
+			}
+			// This sets the language so the Strings resources shown in the dialog are translated.
 			Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(LVLanguage.GetLanguage());
 
 			LVEmsGlobal.InputRangeE rangeE1 = daiController.GetInputRangeSettingE(0);
@@ -1025,7 +1036,6 @@ namespace RaltaLia.Instruments.SellaRex
 						this["StartStop"].Value = StartStopStatus.Stop;
 					}
 					this["StartStop"].ReadOnly = true;
-					// The button is changed from the timer thread, not through the form's Invoke.
 					moduleForm.DfigGraphicPanel.ButtonStartStop.Enabled = false;
 					// The range change is offered only once after a function change, not on every
 					// tick. fctChanged is cleared before the dialog, so the next tick does not ask

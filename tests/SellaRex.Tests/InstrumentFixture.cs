@@ -91,10 +91,11 @@ namespace SellaRex.Tests
 		public readonly IInstrument Instrument;
 		public readonly IWindowsFormProxy Proxy;
 		public readonly Probe Probe;
+		public readonly int ClientPort = FreePort();
 
 		public InstrumentFixture()
 		{
-			int acqPort = FreePort(), clientPort = FreePort();
+			int acqPort = FreePort(), clientPort = ClientPort;
 			Server = new AcqServer(acqPort);
 			Dai = Server.Factory.Dai(0);
 			string exe = typeof(SellaRexModule).Assembly.Location;

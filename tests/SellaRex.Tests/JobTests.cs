@@ -74,6 +74,17 @@ namespace SellaRex.Tests
 			return f.Run<bool>((form, a) => form.DfigGraphicPanel.Controls.Find((string)a[0], true)[0].Visible, control);
 		}
 
+		/// <summary>Marks the front-panel button when its Enabled state is changed off the window's thread.</summary>
+		private void WatchThread(string button)
+		{
+			f.Run<object>((form, a) =>
+			{
+				Control control = form.DfigGraphicPanel.Controls.Find((string)a[0], true)[0];
+				control.EnabledChanged += (s, e) => { if (control.InvokeRequired) control.Tag = "changed off the window's thread"; };
+				return null;
+			}, button);
+		}
+
 		[Fact]
 		public void Job01_Start_OpensTheControllerWritesTheSettingsAndShowsTheModule()
 		{
@@ -82,6 +93,10 @@ namespace SellaRex.Tests
 				form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(i => i.Text))));
 			Assert.True(f.Run<bool>((form, a) => form.DfigSettingsPanel.Visible && form.DfigGraphicPanel.Visible && form.DiagramPanel.Visible));
 			Assert.Equal("Frequency", f.Run<string>((form, a) => form.Menu.MenuItems[0].Text));
+			Assert.True(f.Run<bool>((form, a) => ((SellaRexModule)RaltaLia.Instruments.SellaRex.SellaRex.GetApp().Module).SettingsPanel == form.DfigSettingsPanel));
+			// The instrument's remoting service listens on the loopback address only.
+			Assert.Equal(new[] { System.Net.IPAddress.Loopback }, System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners()
+				.Where(l => l.Port == f.ClientPort).Select(l => l.Address).Distinct());
 		}
 
 		[Fact]
@@ -103,6 +118,9 @@ namespace SellaRex.Tests
 			f.Dai.Packet[0] = 1;
 			InstrumentFixture.WaitFor(() => (StartStopStatus)Setting("StartStop") == StartStopStatus.Stop);
 			InstrumentFixture.WaitFor(() => f.Probe.Messages.Skip(shown).Contains("Step1: Make sure the breaker is on position \"OFF\""));
+			// The breaker stays open over the next packets: the stopped generator is not told again.
+			System.Threading.Thread.Sleep(1000);
+			Assert.Single(f.Probe.Messages.Skip(shown));
 			f.Dai.Packet[0] = 0;
 
 			Set("DfigType", FunctionType.DfigInMotorMode);
@@ -185,12 +203,14 @@ namespace SellaRex.Tests
 		public void Job04_RangeSupervision_WrongRangeLocksStartUntilTheRangesAreRight()
 		{
 			f.Proxy.SetDAIClosed();
+			WatchThread("buttonStartStop");
 			Set("DfigType", FunctionType.DFIG_REACTIVE_CONTROL);
 			f.Dai.RangeI[2] = LVEmsGlobal.InputRangeI.BIP_5A;
 			InstrumentFixture.WaitFor(() => f.Log.Events.Contains("RangeUpdateNeeded DFIG 0"));
 			Assert.True(f.Run<bool>((form, a) => form.SettingsDfig["StartStop"].ReadOnly && !form.DfigGraphicPanel.ButtonStartStop.Enabled));
 			f.Dai.RangeI[2] = LVEmsGlobal.InputRangeI.BIP_50mA;
 			InstrumentFixture.WaitFor(() => f.Run<bool>((form, a) => !form.SettingsDfig["StartStop"].ReadOnly && form.DfigGraphicPanel.ButtonStartStop.Enabled));
+			Assert.Null(f.Run<object>((form, a) => form.DfigGraphicPanel.ButtonStartStop.Tag));
 		}
 
 		[Fact]
@@ -203,6 +223,9 @@ namespace SellaRex.Tests
 			f.Dai.RangeE[3] = LVEmsGlobal.InputRangeE.BIP_100V;
 			InstrumentFixture.WaitFor(() => f.Probe.Messages.Count > asked);
 			Assert.DoesNotContain(f.Log.Events.Skip(sent), e => e.StartsWith("RangeUpdateNeeded"));
+			// The next range check begins once the one that asked has ended.
+			f.Dai.ClearCalls();
+			InstrumentFixture.WaitFor(() => f.Dai.Calls.Contains("GetInputRangeSettingE(0)"));
 
 			f.Probe.Answer = DialogResult.Yes;
 			Set("DfigType", FunctionType.DFIG_REACTIVE_CONTROL);
@@ -315,6 +338,7 @@ namespace SellaRex.Tests
 			DaiController dual = f.Server.Factory.Dai(1);
 			Set("DfigType", FunctionType.PMSG);
 			f.Proxy.SetModuleIndexForDFIGDual(1);
+			WatchThread("buttonStartStopPwm");
 			f.Run<object>((form, a) => form.SettingsPwmRectifier["StartStop"].Value = StartStopStatus.Start);
 			Assert.Contains("SetPwmRectifierPower(True)", dual.Calls);
 			dual.RangeE[1] = LVEmsGlobal.InputRangeE.BIP_1000V;
@@ -323,6 +347,7 @@ namespace SellaRex.Tests
 				form.SettingsPwmRectifier["StartStop"].ReadOnly && !form.DfigGraphicPanel.ButtonStartStopPwm.Enabled));
 			dual.RangeE[1] = LVEmsGlobal.InputRangeE.BIP_10V;
 			InstrumentFixture.WaitFor(() => f.Run<bool>((form, a) => !form.SettingsPwmRectifier["StartStop"].ReadOnly && form.DfigGraphicPanel.ButtonStartStopPwm.Enabled));
+			Assert.Null(f.Run<object>((form, a) => form.DfigGraphicPanel.ButtonStartStopPwm.Tag));
 		}
 
 		[Fact]

@@ -12,12 +12,12 @@ namespace SellaRex.Tests
 	public class MeterTests
 	{
 		[Fact]
-		public void Job10_MeterFunctions_EveryVoltageSelectionGivesTheDcModeInVolts()
+		public void Job10_MeterFunctions_EveryVoltageSelectionGivesItsModeInVolts()
 		{
 			foreach (VoltageModeSel selection in Enum.GetValues(typeof(VoltageModeSel)))
 			{
 				MeterMode modes = new SellaRexVoltageFunction(selection).CurrentModes;
-				Assert.Equal("DC mode", modes.CurrentModeName);
+				Assert.Equal(selection == VoltageModeSel.AC ? "AC mode" : "DC mode", modes.CurrentModeName);
 				Assert.Equal("V", modes.CurrentUnits.CurrentSingleUnit);
 			}
 			MeterMode dutyCycle = new SellaRexDutyCycleFunction(RaltaLia.LVDacEms.LVEmsCommon.LVEmsDfig.FunctionType.PMSG).CurrentModes;
