@@ -136,7 +136,7 @@ namespace RaltaLia.Instruments.SellaRex
 		//
 		//	Happens when a setting is changed
 		//
-		private void OnSettingsChanged(object obj, SettingEventArgs args)
+		private void OnSettingsChanged(object sender, SettingEventArgs args)
 		{
 			// Get setting name
 			switch (args.Setting.Name)

@@ -34,22 +34,22 @@ namespace RaltaLia.Instruments.SellaRex
         /// <returns>A clone</returns>
         public override object Clone()
         {
-            SellaRexData myObject = new SellaRexData();
+            SellaRexData clone = new SellaRexData();
             // The byte buffer is copied, so the clone does not share storage with this instance.
-            this.mData.CopyTo(myObject.mData, 0);
-            return myObject;
+            this.mData.CopyTo(clone.mData, 0);
+            return clone;
         }
         public ArrayList GetAllChannels()
         {
-            ArrayList myArrayList = new ArrayList();
+            ArrayList channels = new ArrayList();
 
             // Only channel 0 exists, so the list always holds a single float[4].
             for (Int32 iChannel = 0; iChannel < 1; iChannel++)
             {
-                myArrayList.Add(GetData(iChannel));//This GetData is the private method below, NOT the base method!!
+                channels.Add(GetData(iChannel));//This GetData is the private method below, NOT the base method!!
             }
 
-            return myArrayList;
+            return channels;
         }
         unsafe private float[] GetData(Int32 channel)
         {

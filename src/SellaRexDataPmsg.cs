@@ -30,9 +30,9 @@ namespace RaltaLia.Instruments.SellaRex
         /// <returns>A clone</returns>
         public override object Clone()
         {
-            SellaRexDataPmsg myObject = new SellaRexDataPmsg();
-            this.mData.CopyTo(myObject.mData, 0);
-            return myObject;
+            SellaRexDataPmsg clone = new SellaRexDataPmsg();
+            this.mData.CopyTo(clone.mData, 0);
+            return clone;
         }
 
         /// <summary>

@@ -467,10 +467,10 @@ namespace RaltaLia.Instruments.SellaRex
         /// <summary>
         /// Method <c>OnSettingsChanged</c> updates the widgets when a setting changes.
         /// </summary>
-        private void OnSettingsChanged(object obj, SettingEventArgs args)
+        private void OnSettingsChanged(object sender, SettingEventArgs args)
         {
             SellaRex app = (SellaRex)SellaRex.GetApp(typeof(SellaRex));
-            if (obj.GetType() == typeof(SellaRexSettings))
+            if (sender.GetType() == typeof(SellaRexSettings))
             {
                 switch (args.Setting.Name)
                 {
@@ -488,7 +488,7 @@ namespace RaltaLia.Instruments.SellaRex
                         break;
             }
             }
-            if (obj.GetType() == typeof(SellaRexPwmRectifierSettings))
+            if (sender.GetType() == typeof(SellaRexPwmRectifierSettings))
             {
                 switch (args.Setting.Name)
                 {

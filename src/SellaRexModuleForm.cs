@@ -517,9 +517,9 @@ namespace RaltaLia.Instruments.SellaRex
 			// Settings are reached through the application's main form, which may be a different
 			// instance from this one.
 			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
-			SellaRexSettings m_settings = mainForm.SettingsDfig;
+			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
-			m_settings.SetACNetwork(network);
+			dfigSettings.SetACNetwork(network);
 			this.diagramPanel.SetACNetwork(network);
 			// connectionsForm is created only at the end of OnLoad, so this call needs the form to
 			// be loaded.
@@ -531,7 +531,7 @@ namespace RaltaLia.Instruments.SellaRex
 		public void SetModule9063Index(int index)
 		{
 			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
-			SellaRexSettings m_settings = mainForm.SettingsDfig;
+			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
 			LVModule module = SellaRex.GetApp().Module;
 			IFactory moduleServer = module.AcqFactory;
@@ -545,7 +545,7 @@ namespace RaltaLia.Instruments.SellaRex
 			toolStripStatusLabelConnectState.Text = Instruments.SellaRex.Resources.Translation.Strings.StateConnected;
 			toolStripStatusLabelConnectState.ForeColor = Color.Black;
 
-			m_settings.SetModule9063Index(module9063Index);
+			dfigSettings.SetModule9063Index(module9063Index);
 		}
 
 		public delegate void SetConnectionStateThreadSafe(string sn, LVEmsGlobal.ConnectionState state);
@@ -808,7 +808,7 @@ namespace RaltaLia.Instruments.SellaRex
 		}
 
 		// Add a record to the Record list
-		private void AddRecord(ref System.Collections.ArrayList data, string text, string obj)
+		private void AddRecord(ref System.Collections.ArrayList data, string text, string valueText)
 		{
 			// Recupere le nom del instrument
 			string instrumentName = SellaRex.GetApp().GetType().Name;
@@ -821,7 +821,7 @@ namespace RaltaLia.Instruments.SellaRex
 			{
 				// Convert.ToSingle parses with the current culture. Any text it cannot parse is
 				// recorded as 0.
-				val = Convert.ToSingle(obj);
+				val = Convert.ToSingle(valueText);
 			}
 			catch
 			{
@@ -835,7 +835,7 @@ namespace RaltaLia.Instruments.SellaRex
 		private void OnClosing(object sender, CancelEventArgs e)
 		{
 			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
-			SellaRexSettings m_settings = mainForm.SettingsDfig;
+			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
 			LVModule module = SellaRex.GetApp().Module;
 			IFactory moduleServer = module.AcqFactory;
@@ -856,8 +856,8 @@ namespace RaltaLia.Instruments.SellaRex
 
 			// The stop is written with all other settings before CloseDfig, so the hardware
 			// receives the stop before the link closes.
-			m_settings["StartStop"].Value = StartStopStatus.Stop;
-			m_settings.WriteAllSettings();
+			dfigSettings["StartStop"].Value = StartStopStatus.Stop;
+			dfigSettings.WriteAllSettings();
 
 			this.moduleEms.CloseDfig();
 		}

@@ -388,7 +388,7 @@ namespace RaltaLia.Instruments.SellaRex
 		}
 		#endregion //ReactiveKp
 
-		#region ReaactiveKi
+		#region ReactiveKi
 		[Step(0.1f, 0.01f)]
 		[Translation("RaltaLia.Instruments.SellaRex.Resources.Translation.Strings", ReactivePowerControlOrder, "FctDfigReactiveControl", "ReactiveKi", "")]
 		[DefaultValue(15.0f)]

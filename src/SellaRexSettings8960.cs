@@ -107,31 +107,31 @@ namespace RaltaLia.Instruments.SellaRex
         public override void WriteSetting(string name)
         {
             SellaRexModule module = SellaRex.GetApp().Module;
-            SellaRexModuleForm module8960Form = (SellaRexModuleForm)module.ModuleForm;
+            SellaRexModuleForm moduleForm = (SellaRexModuleForm)module.ModuleForm;
             RaltaLia.AcqInterfaces.IFactory acqFactory = module.AcqFactory;
             // The controller instance is chosen by module8960Index, so SetModule8960Index must run
             // before the first write; until then index 0 is used.
-            IEmsDaiController mDac = (IEmsDaiController)acqFactory.GetMultiInstanceOf(typeof(IEmsDaiController), module8960Index);
+            IEmsDaiController daiController = (IEmsDaiController)acqFactory.GetMultiInstanceOf(typeof(IEmsDaiController), module8960Index);
             LVEmsGlobal.ErrorType error = LVEmsGlobal.ErrorType.NO_ERROR;
             switch (name)
             {
                 case "StartStop":
                     // The operating status is sent before firmware power; Start maps to Power.On
                     // and every other value to Power.Off.
-                    mDac.Set8960OpStatus((int)this["StartStop"].Value);
+                    daiController.Set8960OpStatus((int)this["StartStop"].Value);
                     if ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start)
-                        mDac.StartInFirmware(LVEms8960.Power.On);
+                        daiController.StartInFirmware(LVEms8960.Power.On);
                     else
-                        mDac.StartInFirmware(LVEms8960.Power.Off);
+                        daiController.StartInFirmware(LVEms8960.Power.Off);
                     break;
                 case "HtType":
-                    mDac.Set8960HtType((LVEms8960.HydraulicTurbineType)this["HtType"].Value);
+                    daiController.Set8960HtType((LVEms8960.HydraulicTurbineType)this["HtType"].Value);
                     break;
                 case "HtVaneSpeedMax":
-                    mDac.Set8960HtVaneSpeedMax(htVaneSpeedMax);
+                    daiController.Set8960HtVaneSpeedMax(htVaneSpeedMax);
                     break;
                 case "HtInertia":
-                    mDac.Set8960HtInertia((float)this["HtInertia"].Value);
+                    daiController.Set8960HtInertia((float)this["HtInertia"].Value);
                     break;
                 case "NormalView":
                     // Nothing is sent to the controller here; the switch to the normal view is
@@ -142,17 +142,17 @@ namespace RaltaLia.Instruments.SellaRex
                     // Order matters: the module is started, load type and control mode are set,
                     // and the three turbine values are re-sent before the refresh, so the
                     // supervisory view reads current values.
-                    mDac.Start8960();
-                    mDac.Set8960LoadType(12); //Dfig
-                    mDac.Set8960ControlMode(2);
-                    mDac.Set8960HtType((LVEms8960.HydraulicTurbineType)this["HtType"].Value);
-                    mDac.Set8960HtInertia((float)this["HtInertia"].Value);
-                    mDac.Set8960HtVaneSpeedMax((float)this["HtVaneSpeedMax"].Value);
-                    mDac.Refresh8960();
+                    daiController.Start8960();
+                    daiController.Set8960LoadType(12); //Dfig
+                    daiController.Set8960ControlMode(2);
+                    daiController.Set8960HtType((LVEms8960.HydraulicTurbineType)this["HtType"].Value);
+                    daiController.Set8960HtInertia((float)this["HtInertia"].Value);
+                    daiController.Set8960HtVaneSpeedMax((float)this["HtVaneSpeedMax"].Value);
+                    daiController.Refresh8960();
                     error = LVEmsGlobal.ErrorType.SellaRex_CHANGEAPPLICATIONTOSCADA;
                     break;
                 case "RefreshScadaMeters":
-                    mDac.Refresh8960();
+                    daiController.Refresh8960();
                     break;
                 default:
                     break;
@@ -160,7 +160,7 @@ namespace RaltaLia.Instruments.SellaRex
             // Only the two view cases set a code, so ordinary setting writes never raise anything.
             if (error != LVEmsGlobal.ErrorType.NO_ERROR)
             {
-                module8960Form.RaiseError(error);
+                moduleForm.RaiseError(error);
             }
         }
         

@@ -27,7 +27,7 @@ namespace RaltaLia.Instruments.SellaRex.Resources.Translation
         /// Computed once when the class is first used; it ends with a backslash so the culture
         /// folder can be appended.
         /// </summary>
-        private static string entryAssemblyName = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\";
+        private static string entryAssemblyFolder = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\";
 
         /// <summary>
         /// Get the path of the resource assembly for the current culture
@@ -36,7 +36,7 @@ namespace RaltaLia.Instruments.SellaRex.Resources.Translation
 		{
 			// Example: with a French UI this gives the entry assembly folder plus
 			// "fr\SellaRex.ExternalRes.dll".
-			get { return entryAssemblyName + Culture + res; }
+			get { return entryAssemblyFolder + Culture + res; }
         }
 
         /// <summary>
@@ -48,23 +48,23 @@ namespace RaltaLia.Instruments.SellaRex.Resources.Translation
 			// load.
 			get
 			{
-				Assembly a;
+				Assembly assembly;
 
                 try
                 {
                     // Only a missing file falls back to English; any other load error goes up to
                     // the caller.
-                    a = Assembly.LoadFrom(ResPath);
+                    assembly = Assembly.LoadFrom(ResPath);
                 }
 				catch(FileNotFoundException ex)
 				{
 					// The English fallback path has a double backslash because res already starts
 					// with one; if this file is missing too, the exception is not caught.
-					a = Assembly.LoadFrom(entryAssemblyName + "en" + @"\" + res);
+					assembly = Assembly.LoadFrom(entryAssemblyFolder + "en" + @"\" + res);
 					Trace.WriteLine("SellaRexImageRes: " + ex.ToString());
 				}
 
-				return a;
+				return assembly;
 			}
 		}
 
