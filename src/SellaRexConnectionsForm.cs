@@ -52,7 +52,7 @@ namespace RaltaLia.Instruments.SellaRex
 			PictureDiagram.Image = global::RaltaLia.Instruments.SellaRex.Resources.Translation.Images.Vector_Control_Facade;
 			
 			// Get dfig settings
-			this.settings = ((SellaRexModuleForm)((LVApp) SellaRex.GetApp()).MainForm).SettingsDfig;
+			this.settings = ((SellaRexModuleForm)SellaRex.GetApp().MainForm).SettingsDfig;
 			
 			// Listen to settings change (cannot be bound here because the settings of module
 			// differs from the scada context).

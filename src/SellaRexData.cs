@@ -65,7 +65,7 @@ namespace RaltaLia.Instruments.SellaRex
                 {
                     // Four bytes per measure and 16 per channel; measure 2 of channel 0 starts at
                     // byte 8.
-                    index = (iMeasure * 4) + (channel * (4 * 4));
+                    index = (iMeasure * 4) + (channel * NB_BYTES);
                     // Pinning the buffer reads the float in machine byte order.
                     fixed (Byte* pb = &mData[index])
                     { val = *(float*)pb; }

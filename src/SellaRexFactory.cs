@@ -48,7 +48,7 @@ namespace RaltaLia.Instruments.SellaRex
 				
 				// test if the requested interface is a window proxy
 				case "IWindowsFormProxy":
-					Form mainForm = ((LVApp)SellaRex.GetApp()).MainForm;
+					Form mainForm = SellaRex.GetApp().MainForm;
 					if (mainForm != null)
 						returnInterface = new SellaRexFormProxy(mainForm);
 					break;

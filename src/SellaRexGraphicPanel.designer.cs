@@ -197,7 +197,7 @@ namespace RaltaLia.Instruments.SellaRex
         {
             LVEmsDfig.FunctionType functionType = (LVEmsDfig.FunctionType)moduleForm.SettingsDfig["DfigType"].Value;
             SellaRex dfig = SellaRex.GetApp();
-            SellaRexModule module = (SellaRexModule)dfig.Module;
+            SellaRexModule module = dfig.Module;
             SellaRexModuleForm form = (SellaRexModuleForm)module.ModuleForm;
             if (InvokeRequired)
             {
@@ -209,7 +209,7 @@ namespace RaltaLia.Instruments.SellaRex
                 switch (functionType)
                 {
                 case LVEmsDfig.FunctionType.DfigInGeneratorMode:
-                    if ((((byte)data[0] & (byte)0x1) != 0) && ((StartStopStatus)moduleForm.SettingsDfig["StartStop"].Value != StartStopStatus.Stop))
+                    if ((((byte)data[0] & 0x1) != 0) && ((StartStopStatus)moduleForm.SettingsDfig["StartStop"].Value != StartStopStatus.Stop))
                     {
                         moduleForm.SettingsDfig["StartStop"].Value = StartStopStatus.Stop;
                         MessageBox.Show(form, Resources.Translation.Strings.MsgOpenBreak, Resources.Translation.Strings.LKEY_120, MessageBoxButtons.OK);
@@ -233,8 +233,8 @@ namespace RaltaLia.Instruments.SellaRex
 	            // In a PMSG packet data[0] is the DC-bus voltage, not the encoder state.
 	            if (!pmsg)
 	            {
-	                pictureBoxLedOff.Visible = !(((byte)data[0] & (byte)0x2) != 0);
-	                pictureBoxLedOn.Visible = (((byte)data[0] & (byte)0x2) != 0);
+	                pictureBoxLedOff.Visible = !(((byte)data[0] & 0x2) != 0);
+	                pictureBoxLedOn.Visible = (((byte)data[0] & 0x2) != 0);
 	            }
 	        }
 	    }
@@ -458,7 +458,7 @@ namespace RaltaLia.Instruments.SellaRex
         private void OnButtonShowConnections(object sender, EventArgs e)
         {
             SellaRex dfig = SellaRex.GetApp();
-            SellaRexModule module = (SellaRexModule)dfig.Module;
+            SellaRexModule module = dfig.Module;
             SellaRexModuleForm form = (SellaRexModuleForm)module.ModuleForm;
             form.ConnectionsForm.Show();
         }

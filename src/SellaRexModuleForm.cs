@@ -469,7 +469,7 @@ namespace RaltaLia.Instruments.SellaRex
 
 		public void SetModule9063DualIndex(int index)
 		{
-			SellaRexModule module = (SellaRexModule)((SellaRex)SellaRex.GetApp()).Module;
+			SellaRexModule module = SellaRex.GetApp().Module;
 			IFactory moduleServer = module.AcqFactory;
 
 			// The index goes to the rectifier settings and the module before the controller
@@ -516,7 +516,7 @@ namespace RaltaLia.Instruments.SellaRex
 		{
 			// Settings are reached through the application's main form, which may be a different
 			// instance from this one.
-			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
+			SellaRexModuleForm mainForm = (SellaRexModuleForm)SellaRex.GetApp().MainForm;
 			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
 			dfigSettings.SetACNetwork(network);
@@ -530,7 +530,7 @@ namespace RaltaLia.Instruments.SellaRex
 
 		public void SetModule9063Index(int index)
 		{
-			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
+			SellaRexModuleForm mainForm = (SellaRexModuleForm)SellaRex.GetApp().MainForm;
 			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
 			LVModule module = SellaRex.GetApp().Module;
@@ -834,7 +834,7 @@ namespace RaltaLia.Instruments.SellaRex
 
 		private void OnClosing(object sender, CancelEventArgs e)
 		{
-			SellaRexModuleForm mainForm = (SellaRexModuleForm)((LVApp)SellaRex.GetApp()).MainForm;
+			SellaRexModuleForm mainForm = (SellaRexModuleForm)SellaRex.GetApp().MainForm;
 			SellaRexSettings dfigSettings = mainForm.SettingsDfig;
 
 			LVModule module = SellaRex.GetApp().Module;
@@ -843,11 +843,11 @@ namespace RaltaLia.Instruments.SellaRex
 			// The controller is fetched again so that closing goes to the unit at module9063Index.
 			this.moduleEms = (IEmsDaiController)moduleServer.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 
-			IntPtr hWndActive = ((LVApp)SellaRex.GetApp()).GetWndParent();
+			IntPtr hWndActive = SellaRex.GetApp().GetWndParent();
 			// Activation and focus are handed back to the parent window before this window goes
 			// away.
 			Win32.SetActiveWindow((Int32)hWndActive);
-			Win32.SetFocus((Int32)((LVApp)SellaRex.GetApp()).GetWndParent());
+			Win32.SetFocus((Int32)SellaRex.GetApp().GetWndParent());
 
 			// No refresh request or range check may follow CloseDfig.
 			this.timerRefresh.Stop();

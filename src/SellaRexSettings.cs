@@ -530,7 +530,7 @@ namespace RaltaLia.Instruments.SellaRex
 		/// <param name="name">Setting's name</param>
 		public override void WriteSetting(String name)
 		{
-			SellaRexModule module = (SellaRexModule)SellaRex.GetApp().Module;
+			SellaRexModule module = SellaRex.GetApp().Module;
 			SellaRexModuleForm moduleForm =(SellaRexModuleForm)module.ModuleForm;
 			IFactory factory = module.AcqFactory;
 			// The controller instance is looked up again on every call by module9063Index.
@@ -807,7 +807,7 @@ namespace RaltaLia.Instruments.SellaRex
 		/// </summary>
 		protected void OnSettingsChanged(object sender, SettingEventArgs args)
 		{
-			SellaRexModule module = (SellaRexModule)SellaRex.GetApp().Module;
+			SellaRexModule module = SellaRex.GetApp().Module;
 			SellaRexModuleForm moduleForm =(SellaRexModuleForm)module.ModuleForm;
 			IFactory factory = module.AcqFactory;
 			IEmsDaiController daiController =  (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
@@ -904,7 +904,7 @@ namespace RaltaLia.Instruments.SellaRex
 		}
 		private void UpdateInterface()
 		{
-			SellaRexModule module = (SellaRexModule)SellaRex.GetApp().Module;
+			SellaRexModule module = SellaRex.GetApp().Module;
 			SellaRexModuleForm moduleForm = (SellaRexModuleForm)module.ModuleForm;
 			IFactory factory = module.AcqFactory;
 			IEmsDaiController daiController =  (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
@@ -992,7 +992,7 @@ namespace RaltaLia.Instruments.SellaRex
 		private void OnTimerRange(Object source, ElapsedEventArgs e)
 		{
 			SellaRex app = (SellaRex)SellaRex.GetApp(typeof(SellaRex));
-			SellaRexModule module = (SellaRexModule)app.Module;
+			SellaRexModule module = app.Module;
 			SellaRexModuleForm moduleForm =(SellaRexModuleForm)module.ModuleForm;
 			LVEmsDfig.FunctionType type = (LVEmsDfig.FunctionType)this["DfigType"].Value;
 			IFactory factory = module.AcqFactory;

@@ -83,7 +83,7 @@ namespace RaltaLia.Instruments.SellaRex
         {
             get
             {
-                SellaRexModuleForm mainForm = (SellaRexModuleForm)((RaltaLia.LVApp)SellaRex.GetApp()).MainForm;
+                SellaRexModuleForm mainForm = (SellaRexModuleForm)SellaRex.GetApp().MainForm;
                 if (mainForm != null)
                     return mainForm.Settings8960Dfig;
                 else

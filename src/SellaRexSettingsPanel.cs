@@ -90,7 +90,7 @@ namespace RaltaLia.Instruments.SellaRex
             get
             {
                 // Returns null while the main form does not exist yet, so callers must check.
-                SellaRexModuleForm mainForm = (SellaRexModuleForm)((RaltaLia.LVApp)SellaRex.GetApp()).MainForm;
+                SellaRexModuleForm mainForm = (SellaRexModuleForm)SellaRex.GetApp().MainForm;
                 if (mainForm != null)
                     return mainForm.SettingsDfig;
                 else
