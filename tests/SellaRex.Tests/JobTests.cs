@@ -93,7 +93,7 @@ namespace SellaRex.Tests
 				form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(i => i.Text))));
 			Assert.True(f.Run<bool>((form, a) => form.DfigSettingsPanel.Visible && form.DfigGraphicPanel.Visible && form.DiagramPanel.Visible));
 			Assert.Equal("Frequency", f.Run<string>((form, a) => form.Menu.MenuItems[0].Text));
-			Assert.True(f.Run<bool>((form, a) => ((SellaRexModule)RaltaLia.Instruments.SellaRex.SellaRex.GetApp().Module).SettingsPanel == form.DfigSettingsPanel));
+			Assert.True(f.Run<bool>((form, a) => RaltaLia.Instruments.SellaRex.SellaRex.GetApp().Module.SettingsPanel == form.DfigSettingsPanel));
 			// The instrument's remoting service listens on the loopback address only.
 			Assert.Equal(new[] { System.Net.IPAddress.Loopback }, System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners()
 				.Where(l => l.Port == f.ClientPort).Select(l => l.Address).Distinct());
